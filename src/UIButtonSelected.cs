@@ -11,14 +11,19 @@ public class UIButtonSelected : MonoBehaviour, IPointerEnterHandler
 
     public void OnPointerEnter(PointerEventData eventData)
     {
+        foreach (var next in imageList)
+        {
+            next.gameObject.SetActive(true);
+        }
     }
 
     void Awake()
     {
-        // Hides every highlight image at startup; a null entry in imageList throws here.
+        // Shows every highlight image at startup when SelectOnAwake is set, else hides them; a null
+        // entry in imageList throws here.
         foreach (var next in imageList)
         {
-            next.gameObject.SetActive(false);
+            next.gameObject.SetActive(SelectOnAwake);
         }
     }
 

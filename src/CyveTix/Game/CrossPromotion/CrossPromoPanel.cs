@@ -19,6 +19,7 @@ namespace CyveTix.Game.CrossPromotion
         public override void Init()
         {
             base.Init();
+            Instance = this;
         }
         public void FullVisible()
         {

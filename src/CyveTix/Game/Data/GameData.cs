@@ -162,9 +162,7 @@ namespace CyveTix.Game.Data
 			string json = ToJsonString();
 			if (json != null)
 			{
-				// OpenOrCreate does not truncate the file. If the new JSON is shorter than the old
-				// file, the old trailing bytes stay after it.
-				using (Stream stream = File.Open(SavePath, FileMode.OpenOrCreate, FileAccess.Write))
+				using (Stream stream = File.Open(SavePath, FileMode.Create, FileAccess.Write))
 				{
 					using (StreamWriter writer = new StreamWriter(stream))
 					{

@@ -30,7 +30,8 @@ namespace CyveTix.Game.UI
 
         private void Awake()
         {
-
+            rectTransform = GetComponent<RectTransform>();
+            StartCoroutine(CheckForChange());
         }
 
         /// <summary>

@@ -183,6 +183,13 @@ namespace CyveTix.Game.UI
 		// Update is called once per frame
 		void Update()
 		{
+			if (Input.GetKeyDown(KeyCode) && !takingShots)
+			{
+				takingShots = true;
+				shotCount = 0;
+				if (ShotCount > 1) InvokeRepeating("TakeScreenshot", ShotDelay, ShotRepeatTime);
+				else Invoke("TakeScreenshot", ShotDelay);
+			}
 		}
 
 		public void CreateFolder()
@@ -262,9 +269,7 @@ namespace CyveTix.Game.UI
 					int w = ar.Resolutions[i].Width;
 					int h = ar.Resolutions[i].Height;
 
-					// Every enabled resolution captures the screen at its native size. w and h
-					// only affect the file name.
-					Texture2D image = ScreenCapture.CaptureScreenshotAsTexture();
+					Texture2D image = TakeScreenshot(w, h);
 
 					if (image != null)
 					{

@@ -1,0 +1,9 @@
+using System;
+
+namespace CyveTix.Game.Data
+{
+	[Serializable]
+	public class StatisticsViewSettings
+	{
+	}
+}

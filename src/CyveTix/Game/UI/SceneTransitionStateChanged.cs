@@ -1,0 +1,4 @@
+namespace CyveTix.Game.UI
+{
+    public delegate void SceneTransitionStateChanged(UIScene scene, UITransitionState state);
+}

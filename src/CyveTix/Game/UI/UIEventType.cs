@@ -1,0 +1,10 @@
+namespace CyveTix.Game.UI
+{
+    public enum UIEventType
+    {
+        KeyDown,
+        KeyUp,
+        MouseDown,
+        MouseUp
+    }
+}

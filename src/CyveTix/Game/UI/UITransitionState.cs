@@ -1,0 +1,12 @@
+namespace CyveTix.Game.UI
+{
+    public enum UITransitionState
+    {
+        None,
+        FadeIn,
+        Opaque,
+        FadeOut,
+        Transparent,
+        Changed
+    }
+}

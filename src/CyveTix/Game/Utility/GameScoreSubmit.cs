@@ -1,0 +1,4 @@
+namespace CyveTix.Game.Utility
+{
+    public delegate void GameScoreSubmit(int score);
+}

@@ -1,0 +1,8 @@
+namespace CyveTix.Game.Utility {
+
+    public enum HapticFeedbackType {
+        LIGHT,
+        MEDIUM,
+        HEAVY
+    }
+}
