@@ -12,7 +12,7 @@ namespace UnityEngine
     {
         internal bool destroyed;
 
-        public string name { get; set; } = "";
+        public virtual string name { get; set; } = "";
 
         public Object() { Player.objects.Add(this); }
 
@@ -72,7 +72,6 @@ namespace UnityEngine
         Component Add(Component c)
         {
             c.gameObject = c.gameObject ?? this;
-            c.name = name;
             components.Add(c);
             return c;
         }
@@ -148,6 +147,7 @@ namespace UnityEngine
     public class Component : Object
     {
         public GameObject gameObject { get; internal set; }
+        public override string name { get => gameObject.name; set => gameObject.name = value; }
         public Transform transform => gameObject.transform;
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
