@@ -96,7 +96,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public static Camera main => Player.gameObjects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Camera>()).FirstOrDefault(c => c.enabled);
+        public static Camera main => Player.gameObjects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Camera>()).FirstOrDefault();
 
         public RenderTexture targetTexture { get; set; }
         public Color backgroundColor { get; set; }

@@ -101,7 +101,7 @@ namespace UnityEngine
         }
 
         static List<MonoBehaviour> Live() =>
-            behaviours.Where(mb => !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy).ToList();
+            behaviours.Where(mb => !mb.destroyed && mb.gameObject.activeInHierarchy).ToList();
 
         static void Gui(Event e)
         {
