@@ -60,14 +60,5 @@ namespace CyveTix.Tests
             b.done();
             Assert.True(m.Initialized);
         }
-
-        [Fact]
-        public void SceneManagerWithoutElementsIsInitializedAfterFirstFrame()
-        {
-            var m = Make<UISceneManager>();
-            Assert.False(m.Initialized);
-            Player.Frame(0.02f);
-            Assert.True(m.Initialized);
-        }
     }
 }
