@@ -37,8 +37,11 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene() => new Scene { name = Player.activeScene };
 
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) =>
-            Start(() => Load(sceneName, mode));
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
+        {
+            if (!Player.scenes.ContainsKey(sceneName)) throw new ArgumentException("Scene '" + sceneName + "' couldn't be loaded: it is not registered");
+            return Start(() => Load(sceneName, mode));
+        }
 
         public static AsyncOperation UnloadSceneAsync(string sceneName) => Start(() =>
         {
