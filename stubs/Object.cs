@@ -132,6 +132,7 @@ namespace UnityEngine
             {
                 Component copy = c.Copy();
                 copy.gameObject = clone;
+                if (copy is MonoBehaviour mb) mb.awoken = mb.started = false;
                 clone.components.Add(copy);
                 map[c] = copy;
             }

@@ -45,7 +45,7 @@ namespace UnityEngine.SceneManagement
 
         public static AsyncOperation UnloadSceneAsync(string sceneName) => Start(() =>
         {
-            foreach (GameObject go in Player.gameObjects.Where(g => g.scene == sceneName && g.transform.parent == null).ToList()) Player.DestroyNow(go);
+            foreach (GameObject go in Player.gameObjects.Where(g => g.scene == sceneName && !g.kept && g.transform.parent == null).ToList()) Player.DestroyNow(go);
             sceneUnloaded?.Invoke(new Scene { name = sceneName });
         });
 

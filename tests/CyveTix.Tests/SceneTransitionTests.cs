@@ -22,11 +22,14 @@ namespace CyveTix.Tests
         void OnState(UIScene scene, UITransitionState state) => log.Add(state + ":" + (scene == null ? "" : scene.name));
 
         [Fact]
-        public void SwitchSceneFadesLoadsAndRecordsHistory()
+        public void Job08_SwitchSceneFadesLoadsRecordsHistoryAndGoesBack()
         {
             UIScene.LoadScene("Menu");
             Player.Run(1.5f);
+            UIScene.GoBack();
+            Player.Run(1.5f);
             UIScene menu = UIScene.current;
+            Assert.Equal("Menu", UIScene.CurrentScene);
             menu.SwitchScene("Game");
             Player.Run(1.5f);
             UISceneTransition.StateChanged -= OnState;
@@ -36,6 +39,10 @@ namespace CyveTix.Tests
             Assert.Equal("Menu", UIScene.PreviousScene);
             Assert.Equal("Menu", UIScene.LastScene);
             Assert.True(menu == null);
+
+            UIScene.GoBack();
+            Player.Run(1.5f);
+            Assert.Equal(("Menu", "Menu"), (UIScene.CurrentScene, UIScene.current.name));
         }
 
         [Fact]

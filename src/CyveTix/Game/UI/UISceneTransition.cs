@@ -30,12 +30,13 @@ namespace CyveTix.Game.UI
 		{
 			if (Instance == null)
 			{
-				// An empty scene name means go back. It pops the previous scene from UIManager's
-				// history, and no transition starts if that history is empty.
+				// An empty scene name means go back. It pops the current scene from UIManager's
+				// history when there is a previous scene to go to; otherwise nothing changes and no
+				// transition starts.
 				if (string.IsNullOrEmpty(scene))
 				{
 					scene = UIManager.Instance.PreviousScene;
-					UIManager.Instance.DelScene();
+					if (!string.IsNullOrEmpty(scene)) UIManager.Instance.DelScene();
 				}
 				else UIManager.Instance.AddScene(scene);
 
@@ -56,7 +57,7 @@ namespace CyveTix.Game.UI
 				if (string.IsNullOrEmpty(scene))
 				{
 					scene = UIManager.Instance.PreviousScene;
-					UIManager.Instance.DelScene();
+					if (!string.IsNullOrEmpty(scene)) UIManager.Instance.DelScene();
 				}
 				else UIManager.Instance.AddScene(scene);
 
