@@ -81,7 +81,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             Component c = Add((Component)Activator.CreateInstance(type, true));
-            if (activeInHierarchy && c is MonoBehaviour mb) mb.Wake();
+            if (activeInHierarchy && c is MonoBehaviour mb) mb.Enable();
             return c;
         }
 
@@ -115,7 +115,7 @@ namespace UnityEngine
         {
             if (!activeInHierarchy) return;
             foreach (GameObject go in Tree().Where(g => g.activeInHierarchy).ToList())
-                foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList()) mb.Wake();
+                foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList()) mb.Enable();
         }
 
         void Deactivate()
@@ -199,6 +199,12 @@ namespace UnityEngine
             awoken = true;
             Player.behaviours.Add(this);
             Send("Awake");
+        }
+
+        internal void Enable()
+        {
+            Wake();
+            Send("OnEnable");
         }
 
         internal static MethodInfo Message(Type type, string method)

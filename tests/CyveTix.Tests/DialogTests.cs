@@ -94,7 +94,7 @@ namespace CyveTix.Tests
         }
 
         [Fact]
-        public void DialogGroupUnknownKeyCallsBackAtOnceAndHideCallsEveryCallbackSet()
+        public void DialogGroupUnknownKeyCallsBackAtOnceAndHideCallsTheLastCallback()
         {
             var a = Make<UISimpleDialog>();
             var g = Group(("a", a));
@@ -108,7 +108,7 @@ namespace CyveTix.Tests
             g.Show("a", () => n++);
             g.Show("a", i => v = i);
             a.Hide();
-            Assert.Equal((3, 0), (n, v));
+            Assert.Equal((2, 0), (n, v));
         }
 
         [Fact]

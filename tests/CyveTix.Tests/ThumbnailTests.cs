@@ -23,6 +23,10 @@ namespace CyveTix.Tests
             Assert.Equal(new Color(1, 0, 0), c.ThumbnailSprite.texture.GetPixel(959, 539));
             UISceneCamera.SaveThumbnail(3);
             Assert.Equal(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13, 73, 72, 68, 82, 0, 0, 3, 192, 0, 0, 2, 28 }, File.ReadAllBytes(path)[..24]);
+            var old = c.ThumbnailSprite;
+            UISceneCamera.TakeThumbnail();
+            Player.Frame(.1f);
+            Assert.True(old == null && old.texture == null);
         }
     }
 }

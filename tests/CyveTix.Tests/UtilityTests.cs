@@ -71,6 +71,10 @@ namespace CyveTix.Tests
             foreach (T t in Enum.GetValues<T>()) h.vibrate(t, L.Heavy);
             h.cancel();
             Assert.Equal(new[] { "vibrate(createOneShot(50, -1))", "vibrate(createOneShot(75, 100))", "vibrate(createOneShot(100, 150))", "cancel()" }, Player.VibratorCalls);
+            var phone = h.vibrator;
+            h.vibrator = null;
+            h.cancel();
+            h.vibrator = phone;
         }
 
         [Fact]

@@ -72,8 +72,6 @@ namespace CyveTix.Game.UI
         {
             // The most recent Awake wins. Nothing here clears current when the scene goes away.
             current = this;
-            // Registered only in Awake and removed in OnDisable.
-            UIManager.Instance.AddEventListener(this);
 
             canvasGroup = GetComponent<CanvasGroup>();
             // Fallback for when the required CanvasGroup is absent.
@@ -83,6 +81,12 @@ namespace CyveTix.Game.UI
             }
 
 
+        }
+
+        void OnEnable()
+        {
+            // Registered each time the scene is enabled and removed in OnDisable.
+            UIManager.Instance.AddEventListener(this);
         }
 
         void OnDisable()

@@ -262,6 +262,7 @@ namespace CyveTix.Game.UI
 			yield return new WaitForEndOfFrame();
 
 			AspectRatio ar = FindBestAspectRatio(Camera.main.aspect);
+			if (ar == null) yield break;
 			for (int i = 0; i < ar.Resolutions.Count; i++)
 			{
 				if (ar.Resolutions[i].Enabled)
@@ -301,8 +302,13 @@ namespace CyveTix.Game.UI
 			Destroy(rt);
 
 			// Keeps the PNG bytes for a later SaveShot. The sprite uses 1 pixel per unit and a
-			// centred pivot.
+			// centred pivot; the previous thumbnail's sprite and texture are destroyed first.
 			bytes = texture.EncodeToPNG();
+			if (ThumbnailSprite != null)
+			{
+				Destroy(ThumbnailSprite.texture);
+				Destroy(ThumbnailSprite);
+			}
 			ThumbnailSprite = Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), new Vector2(0.5f, 0.5f), 1.0f);
 		}
 	}

@@ -186,7 +186,7 @@ namespace CyveTix.Game.UI
 		{
 			// The state machine moves None → FadeIn → Opaque (set once alpha reaches 1) → FadeOut
 			// (set by the load coroutine) → Transparent → Changed, and at Changed the object
-			// destroys itself.
+			// destroys its fade texture and itself.
 			if (state == UITransitionState.None)
 			{
 				state = UITransitionState.FadeIn;
@@ -221,6 +221,7 @@ namespace CyveTix.Game.UI
 			else if (state == UITransitionState.Changed)
 			{
 				Instance = null;
+				UnityEngine.Object.Destroy(fadeTexture);
 				UnityEngine.Object.Destroy(gameObject);
 			}
 		}

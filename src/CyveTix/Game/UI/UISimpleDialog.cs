@@ -65,18 +65,21 @@ namespace CyveTix.Game.UI
 		public virtual void Show(UnityAction action)
 		{
 			this.action = action;
+			this.action_x = null;
 			IsActive = true;
 		}
 
 		public virtual void Show(UnityAction<int> action)
 		{
 			this.action_x = action;
+			this.action = null;
 			IsActive = true;
 		}
 
 		public virtual void Show(Dictionary<string, object> data, UnityAction action)
 		{
 			this.action = action;
+			this.action_x = null;
 			this.data = data;
 			IsActive = true;
 		}
@@ -84,13 +87,13 @@ namespace CyveTix.Game.UI
 		public virtual void Show(Dictionary<string, object> data, UnityAction<int> action)
 		{
 			this.action_x = action;
+			this.action = null;
 			this.data = data;
 			IsActive = true;
 		}
 
 		/// <summary>
-		/// Both callbacks may fire if both were set by earlier Show calls, because neither is
-		/// cleared after use.
+		/// Each Show sets one callback and clears the other, so only the last Show's callback fires.
 		/// </summary>
 		protected void CallAction()
 		{

@@ -148,8 +148,8 @@ namespace CyveTix.Game.Utility {
             return 0;
         }
 
-        public bool HasVibrator => vibrator.Call<bool>( "hasVibrator" );
-        public bool HasAmplitudeControl => apiLevel >= 26 && vibrator.Call<bool>( "hasAmplitudeControl" );
+        public bool HasVibrator => vibrator != null && vibrator.Call<bool>( "hasVibrator" );
+        public bool HasAmplitudeControl => apiLevel >= 26 && vibrator != null && vibrator.Call<bool>( "hasAmplitudeControl" );
 
         //The default vibration strength of the device
         public void vibrate() {
@@ -241,10 +241,13 @@ namespace CyveTix.Game.Utility {
         }
 
         /// <summary>
-        /// Not gated by FeedbackEnabled, so it runs even when feedback is off.
+        /// Not gated by FeedbackEnabled, so it runs even when feedback is off; without a vibrator
+        /// it does nothing.
         /// </summary>
         public void cancel() {
-            vibrator.Call( "cancel" );
+            if ( vibrator != null ) {
+                vibrator.Call( "cancel" );
+            }
         }
         
     }
