@@ -70,17 +70,17 @@ namespace CyveTix.Game.UI
             if (backgroundImage != null)
             {
                 var color = backgroundImage.color;
-                color.a = (float)UIModalDialog.Opaque / 255f;
+                color.a = UIModalDialog.Opaque / 255f;
                 backgroundImage.color = color;
             }
 
             animator = GetComponent<Animator>();
 
             // Starts fully transparent. This class never raises the alpha itself.
-            var CanvasGroup = GetComponent<CanvasGroup>();
-            if (CanvasGroup != null)
+            var canvasGroup = GetComponent<CanvasGroup>();
+            if (canvasGroup != null)
             {
-                CanvasGroup.alpha = 0;
+                canvasGroup.alpha = 0;
             }
         }
 

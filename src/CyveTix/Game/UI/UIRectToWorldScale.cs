@@ -22,7 +22,7 @@ namespace CyveTix.Game.UI
         /// <summary>
         /// Position in world space
         /// </summary>
-        public Vector2 WorldPosition { get { return (Vector2)transform.position; } set { transform.position = value; } }
+        public Vector2 WorldPosition { get { return transform.position; } set { transform.position = value; } }
 
         public float Scale { get; private set; }
         public bool IsActive { get { return gameObject.activeSelf; } set { gameObject.SetActive(value); } }

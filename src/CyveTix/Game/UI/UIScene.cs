@@ -103,14 +103,14 @@ namespace CyveTix.Game.UI
         public static void LoadScene(string scene, Color? color = null, float time = 1)
         {
             // A null color falls back to black.
-            var CLRcolor = color.HasValue ? color.Value : Color.black;
-            UISceneTransition.SwitchScene(scene, CLRcolor, time);
+            var fadeColor = color.HasValue ? color.Value : Color.black;
+            UISceneTransition.SwitchScene(scene, fadeColor, time);
         }
 
         public static void LoadSceneAdditive(string scene, Color? color = null, float time = 1)
         {
-            var CLRcolor = color.HasValue ? color.Value : Color.black;
-            UISceneTransition.SwitchSceneAdditive(scene, CLRcolor, time);
+            var fadeColor = color.HasValue ? color.Value : Color.black;
+            UISceneTransition.SwitchSceneAdditive(scene, fadeColor, time);
         }
 
         public static void GoBack()
