@@ -72,7 +72,7 @@ namespace CyveTix.Tests
         }
 
         [Fact]
-        public void Job09_DialogGroupShowsHidesAndEscapes()
+        public void DialogGroupShowsHidesAndEscapes()
         {
             var a = Make<UISimpleDialog>();
             var b = Make<UISimpleDialog>();
@@ -112,7 +112,7 @@ namespace CyveTix.Tests
         }
 
         [Fact]
-        public void Job10_CrossPromoPanelShowsClosesAndDownloads()
+        public void CrossPromoPanelShowsClosesAndDownloads()
         {
             var p = Promo(Make<CrossPromoPanel>(), out var s);
             Assert.Same(p, CrossPromoPanel.Instance);
@@ -145,7 +145,7 @@ namespace CyveTix.Tests
         }
 
         [Fact]
-        public void Job11_ModalDialogOpensEscapesAndResponds()
+        public void ModalDialogOpensEscapesAndResponds()
         {
             int r = 5;
             var d = Ask.Open(x => r = x);
@@ -180,7 +180,7 @@ namespace CyveTix.Tests
         }
 
         [Fact]
-        public void Job12_NotificationShowsHidesAndDeletes()
+        public void NotificationShowsHidesAndDeletes()
         {
             var go = new GameObject("Note", typeof(RectTransform));
             var an = new GameObject("Panel", typeof(Animator)).GetComponent<Animator>();

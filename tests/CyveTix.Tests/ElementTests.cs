@@ -27,7 +27,7 @@ namespace CyveTix.Tests
         }
 
         [Fact]
-        public void Job13_ElementListFindsAndCreatesListedPrefabs()
+        public void ElementListFindsAndCreatesListedPrefabs()
         {
             var p = Make<Popup>();
             List(p);
@@ -47,7 +47,7 @@ namespace CyveTix.Tests
         }
 
         [Fact]
-        public void Job14_SceneManagerExecutesElementsAtFirstFrameEnd()
+        public void SceneManagerExecutesElementsAtFirstFrameEnd()
         {
             var a = Make<Loader>();
             var b = Make<Loader>();

@@ -37,7 +37,7 @@ namespace CyveTix.Tests
         }
 
         [Fact]
-        public void Job01_KeysReadAndConvert()
+        public void KeysReadAndConvert()
         {
             var c = CultureInfo.CurrentCulture;
             CultureInfo.CurrentCulture = new CultureInfo("de-DE");
@@ -72,7 +72,7 @@ namespace CyveTix.Tests
         }
 
         [Fact]
-        public void Job02_ModesAndDuplicate()
+        public void ModesAndDuplicate()
         {
             Assert.Equal(new[] { "m1", "m2" }, game.ModeIds);
             Assert.Equal(new[] { "Easy", "Hard" }, game.GetModeNames());
@@ -99,7 +99,7 @@ namespace CyveTix.Tests
         }
 
         [Fact]
-        public void Job03_InitLinksStatisticsAndFindWalksUp()
+        public void InitLinksStatisticsAndFindWalksUp()
         {
             game.Init();
             GameMode easy = game.Modes[0];
@@ -129,7 +129,7 @@ namespace CyveTix.Tests
         }
 
         [Fact]
-        public void Job04_SaveLoadAndDeleteStatisticsFile()
+        public void SaveLoadAndDeleteStatisticsFile()
         {
             game.Init();
             Assert.False(game.HasStatistics());

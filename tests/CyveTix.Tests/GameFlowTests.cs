@@ -16,7 +16,7 @@ namespace CyveTix.Tests
         }
 
         [Fact]
-        public void Job05_GameStateSwitchesAtNextUpdate()
+        public void GameStateSwitchesAtNextUpdate()
         {
             var flow = Make<Flow>();
             flow.Set(2);
@@ -42,7 +42,7 @@ namespace CyveTix.Tests
         }
 
         [Fact]
-        public void Job06_ModeChangedOnAwakeAndEachSet()
+        public void ModeChangedOnAwakeAndEachSet()
         {
             var seen = new List<string>();
             GameUIController.ModeChanged = (prev, mode) => seen.Add(prev + ">" + mode);

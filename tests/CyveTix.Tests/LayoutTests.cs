@@ -42,7 +42,7 @@ namespace CyveTix.Tests
         }
 
         [Fact]
-        public void Job15_RectToWorldScale()
+        public void RectToWorldScale()
         {
             var b = Board(375, 0);
             bool done = false;
@@ -66,7 +66,7 @@ namespace CyveTix.Tests
         }
 
         [Fact]
-        public void Job16_AutoSizeSumsChildren()
+        public void AutoSizeSumsChildren()
         {
             var list = new GameObject("List", typeof(RectTransform));
             foreach (int h in new[] { 100, 150 })
@@ -98,7 +98,7 @@ namespace CyveTix.Tests
         }
 
         [Fact]
-        public void Job17_SafeAreaAnchors()
+        public void SafeAreaAnchors()
         {
             Player.SetSafeArea(new UnityEngine.Rect(96, 54, 1728, 1026));
             var r = (RectTransform)Make<UIRectTransformSafeArea>().transform;
@@ -107,7 +107,7 @@ namespace CyveTix.Tests
         }
 
         [Fact]
-        public void Job19_SizeChangeUpdatesParent()
+        public void SizeChangeUpdatesParent()
         {
             var p = Make<Panel>();
             var u = Make<UIRectTransformUpdate>();
@@ -130,7 +130,7 @@ namespace CyveTix.Tests
         }
 
         [Fact]
-        public void Job20_ChildLayoutTakesContentHeight()
+        public void ChildLayoutTakesContentHeight()
         {
             var c = Make<UIChildLayoutElement>();
             var e = c.gameObject.AddComponent<LayoutElement>();
@@ -140,7 +140,7 @@ namespace CyveTix.Tests
         }
 
         [Fact]
-        public void Job21_HorizontalFitterReadsCornersAfterFirstFrame()
+        public void HorizontalFitterReadsCornersAfterFirstFrame()
         {
             var f = Make<UIHorizontalFitter>();
             f.View = Rect(200, 100);
@@ -156,7 +156,7 @@ namespace CyveTix.Tests
         }
 
         [Fact]
-        public void Job22_RotationTurnsAboutZ()
+        public void RotationTurnsAboutZ()
         {
             var r = Make<UIElementRotation>();
             r.RotateSpeed = 90;
@@ -165,7 +165,7 @@ namespace CyveTix.Tests
         }
 
         [Fact]
-        public void Job23_ImageBlinksAlongCurve()
+        public void ImageBlinksAlongCurve()
         {
             var b = Make<UIImageBlink>();
             var i = b.gameObject.AddComponent<Image>();
@@ -179,7 +179,7 @@ namespace CyveTix.Tests
         }
 
         [Fact]
-        public void Job24_TextListByIndex()
+        public void TextListByIndex()
         {
             var l = Make<UITextList>();
             l.textMeshes = new[] { Make<TextMeshProUGUI>(), Make<TextMeshProUGUI>() };

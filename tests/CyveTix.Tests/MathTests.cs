@@ -10,7 +10,7 @@ namespace CyveTix.Tests
         static BBox2D Box(float x0, float y0, float x1, float y1) => new BBox2D(new Vector2(x0, y0), new Vector2(x1, y1));
 
         [Fact]
-        public void Job30_BoundsFromLinesIntersectAndEdges()
+        public void BoundsFromLinesIntersectAndEdges()
         {
             BBox2D box = BBox2D.FromLine(new Vector2(3, 1), new Vector2(1, 4));
             Assert.Equal(new Vector2(1, 1), box.min);

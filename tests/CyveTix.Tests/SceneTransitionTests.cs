@@ -22,7 +22,7 @@ namespace CyveTix.Tests
         void OnState(UIScene scene, UITransitionState state) => log.Add(state + ":" + (scene == null ? "" : scene.name));
 
         [Fact]
-        public void Job08_SwitchSceneFadesLoadsRecordsHistoryAndGoesBack()
+        public void SwitchSceneFadesLoadsRecordsHistoryAndGoesBack()
         {
             UIScene.LoadScene("Menu");
             Player.Run(1.5f);
@@ -97,7 +97,7 @@ namespace CyveTix.Tests
         }
 
         [Fact]
-        public void Job07_UIManagerHistoryAndNewestListener()
+        public void UIManagerHistoryAndNewestListener()
         {
             UISceneTransition.StateChanged -= OnState;
             UIManager ui = UIManager.Instance;

@@ -10,7 +10,7 @@ namespace CyveTix.Tests
     public class ScreenshotTests : EngineTest
     {
         [Fact]
-        public void Job26_KeyTakesShotsPerResolutionOfNearestRatio()
+        public void KeyTakesShotsPerResolutionOfNearestRatio()
         {
             string folder = Path.Combine(Path.GetTempPath(), "CyveTix-shots-" + Guid.NewGuid().ToString("N"));
             var camera = new GameObject("Camera", typeof(Camera), typeof(UISceneCamera)).GetComponent<UISceneCamera>();

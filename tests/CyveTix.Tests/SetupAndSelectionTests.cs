@@ -10,7 +10,7 @@ namespace CyveTix.Tests
     public class SetupAndSelectionTests : EngineTest
     {
         [Fact]
-        public void Job18_OrientationChangeSetsOffsets()
+        public void OrientationChangeSetsOffsets()
         {
             var seen = new List<ScreenOrientation>();
             OnOrientationChanged handler = o => seen.Add(o);
@@ -45,7 +45,7 @@ namespace CyveTix.Tests
         }
 
         [Fact]
-        public void Job25_HighlightsHiddenUntilPointerEntersUnlessSelectedOnAwake()
+        public void HighlightsHiddenUntilPointerEntersUnlessSelectedOnAwake()
         {
             UIButtonSelected button = Button(false);
             Assert.False(button.imageList[0].gameObject.activeSelf);

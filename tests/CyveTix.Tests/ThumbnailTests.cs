@@ -8,7 +8,7 @@ namespace CyveTix.Tests
     public class ThumbnailTests : EngineTest
     {
         [Fact]
-        public void Job27_ThumbnailSavedAsHalfScreenPng()
+        public void ThumbnailSavedAsHalfScreenPng()
         {
             Make<Camera>().backgroundColor = new Color(1, 0, 0);
             var c = Make<UISceneCamera>();

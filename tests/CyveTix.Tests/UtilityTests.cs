@@ -12,7 +12,7 @@ namespace CyveTix.Tests
     public class UtilityTests : EngineTest
     {
         [Fact]
-        public void Job28_ScoreAddRollSubmitAndBest()
+        public void ScoreAddRollSubmitAndBest()
         {
             Init(4);
             Add(120, "coin");
@@ -63,7 +63,7 @@ namespace CyveTix.Tests
         static readonly HapticOption[] Options = { new() { name = "Off" }, new() { name = "Soft", value = L.Light }, new() { name = "Strong", value = L.Heavy } };
 
         [Fact]
-        public void Job29_HapticOneShotsOnPhone()
+        public void HapticOneShotsOnPhone()
         {
             var h = H.Instance;
             H.UseHapticFeedback = true;
